@@ -58,10 +58,9 @@ public class Audio : MonoBehaviour
             Hidden.gameObject.SetActive(true);
             Hidden.volume = 0;
         }
-        if (newState == StealthStates.Main)
+        if (newState == StealthStates.Main && oldState == StealthStates.Intro)
         {
-            // Main is set to full at once, so the fade-in from Hidden starts at 1 and ends
-            // immediately.
+            // Main is set to full at once at the end of the intro; from Hidden it fades in.
             MainLoop.volume = 1;
         }
         if (newState == StealthStates.Main && oldState == StealthStates.Hidden)
@@ -101,11 +100,14 @@ public class Audio : MonoBehaviour
         {
         }
     }
+    // The newest fade of each source; an older one ends at its next step.
+    Dictionary<AudioSource, object> newestFade = new Dictionary<AudioSource, object>();
     IEnumerator FadeIn(AudioSource source)
     {
         // Volume is clamped to 0..1 by AudioSource; with 0.05 per frame a full fade takes 20
         // frames.
-        while (source.volume < 1)
+        object fade = newestFade[source] = new object();
+        while (source.volume < 1 && newestFade[source] == fade)
         {
             source.volume += FadeInSpeed;
             yield return null;
@@ -113,9 +115,8 @@ public class Audio : MonoBehaviour
     }
     IEnumerator FadeOut(AudioSource source)
     {
-        // Opposite fades on one source can run at once and work against each other until one loop
-        // ends.
-        while (source.volume > 0)
+        object fade = newestFade[source] = new object();
+        while (source.volume > 0 && newestFade[source] == fade)
         {
             source.volume -= FadeOutSpeed;
             yield return null;
