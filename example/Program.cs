@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.AI;
 
 Audio audio = new GameObject().AddComponent<Audio>();
-Engine.Serialize(audio, "menu", new GameObject().AddComponent<MainMenu>());
 string[] layers = { "Intro", "MainLoop", "Alert", "Hidden" };
 AudioSource[] sources = new AudioSource[layers.Length];
 for (int i = 0; i < layers.Length; i++)

@@ -58,9 +58,9 @@ public class Audio : MonoBehaviour
             Hidden.gameObject.SetActive(true);
             Hidden.volume = 0;
         }
-        if (newState == StealthStates.Main && oldState == StealthStates.Intro)
+        if (newState == StealthStates.Main && oldState != StealthStates.Hidden)
         {
-            // Main is set to full at once at the end of the intro; from Hidden it fades in.
+            // Main is set to full at once; from Hidden it fades in.
             MainLoop.volume = 1;
         }
         if (newState == StealthStates.Main && oldState == StealthStates.Hidden)

@@ -43,6 +43,11 @@ public class SceneTests
         Assert.True(alert.volume < 1);
         Engine.Frame();
         Assert.Equal(new[] { 1f, 1f, 0f }, Volumes());
+
+        BuildAudio();
+        Engine.Frame(KeyCode.K);
+        Frames(3);
+        Assert.Equal(1f, main.volume);
     }
 
     [Fact]
